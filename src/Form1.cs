@@ -39,9 +39,8 @@ namespace xldb_launcher {
 			}
 			if (found == false) {
 				MessageBox.Show("Slider data installation not found", "Error starting app", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				// Close inside the constructor does not stop it: the remaining setup still runs
-				// with the last candidate path.
 				Close();
+				return;
 			}
 			start_info.FileName = fileName;
 			start_info.CreateNoWindow = true;
@@ -53,10 +52,11 @@ namespace xldb_launcher {
 			try {
 				var processes = Process.GetProcessesByName("xldb-database-proxy");
 				if (processes.Length > 0) {
-					// Only the first process with this name is adopted. Its Exited event is not
-					// subscribed, so the status will not change on its own if this proxy exits.
+					// Only the first process with this name is adopted.
 					process = processes[0];
 					status_text_box.Text = "Status: Started";
+					process.EnableRaisingEvents = true;
+					process.Exited += process_exited;
 				}
 			} catch (Exception) {
 			}
