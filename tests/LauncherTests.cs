@@ -156,12 +156,12 @@ namespace xldb_launcher.Tests {
 			File.WriteAllText(Path.Combine(install_dir, "xldb-database-proxy.err.txt"), "err");
 			string home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 			DateTime before = DateTime.Now.AddSeconds(-1);
+			Func<IEnumerable<string>> new_zips = () => Directory.GetFiles(home, "xldb_logs_*.zip").Where(path => File.GetLastWriteTime(path) >= before);
 			string[] entries = null;
 			// The zip is read while the "Log saved" message is still open.
 			dialog_timer.Tick += (sender, e) => {
 				if (entries == null && dialogs.Count == 1) {
-					string zip_path = Directory.GetFiles(home, "xldb_logs_*.zip").Single(path => File.GetLastWriteTime(path) >= before);
-					using (var zip = ZipFile.OpenRead(zip_path)) {
+					using (var zip = ZipFile.OpenRead(new_zips().Single())) {
 						entries = zip.Entries.Select(entry => entry.FullName).OrderBy(name => name, StringComparer.Ordinal).ToArray();
 					}
 				}
@@ -169,7 +169,7 @@ namespace xldb_launcher.Tests {
 			try {
 				click(form, "save_logs_menu_item");
 			} finally {
-				foreach (string path in Directory.GetFiles(home, "xldb_logs_*.zip").Where(path => File.GetLastWriteTime(path) >= before)) {
+				foreach (string path in new_zips()) {
 					File.Delete(path);
 				}
 			}
