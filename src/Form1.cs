@@ -89,6 +89,7 @@ namespace xldb_launcher {
 					return;
 				}
 			} catch (Exception e1) {
+				process = null;
 				MessageBox.Show(e1.Message ?? "", "Error starting app", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				status_text_box.Text = "Status: Stopped";
 				return;
@@ -130,6 +131,7 @@ namespace xldb_launcher {
 			status_text_box.Text = "Status: Stopping..";
 			try {
 				process.Kill();
+				process.WaitForExit();
 			} catch (Exception e1) {
 				MessageBox.Show(e1.Message ?? "", "Error stopping app", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				// If Kill fails, process is kept so a later stop or restart can retry it.

@@ -45,9 +45,11 @@ namespace xldb_launcher.Tests {
 			Directory.Delete(data_home, true);
 		}
 
+		// Like Application.Run in Program, gives the form its handle: process_exited invokes on it.
 		Form1 launch(params string[] args) {
 			var form = new Form1(args);
 			forms.Add(form);
+			Assert.NotEqual(IntPtr.Zero, form.Handle);
 			return form;
 		}
 
@@ -94,6 +96,13 @@ namespace xldb_launcher.Tests {
 		public void start_menu_starts_one_proxy() {
 			var form = launch();
 			Assert.Equal("Status: Stopped", status(form));
+			// A start that fails leaves nothing behind that breaks the next start.
+			string exe = Path.Combine(install_dir, "xldb-database-proxy.exe");
+			File.Move(exe, exe + ".moved");
+			click(form, "start_menu_item");
+			Assert.Equal(new[] { "Error starting app" }, dialogs);
+			Assert.Equal("Status: Stopped", status(form));
+			File.Move(exe + ".moved", exe);
 			click(form, "start_menu_item");
 			Assert.Equal("Status: Started", status(form));
 			int pid = proxy(form).Id;
@@ -113,9 +122,12 @@ namespace xldb_launcher.Tests {
 		[Fact]
 		public void restart_menu_starts_new_proxy() {
 			var form = launch("start");
-			int pid = proxy(form).Id;
+			var old_proxy = proxy(form);
+			int pid = old_proxy.Id;
 			click(form, "restart_menu_item");
 			Assert.Equal("Status: Started", status(form));
+			// The old proxy has ended before the new one starts.
+			Assert.True(old_proxy.HasExited);
 			Assert.False(running(pid));
 			Assert.True(running(proxy(form).Id));
 		}
@@ -125,8 +137,6 @@ namespace xldb_launcher.Tests {
 			// The launcher that started the proxy and the one that adopted it both see it end.
 			var started = launch("start");
 			var adopted = launch();
-			Assert.NotEqual(IntPtr.Zero, started.Handle);
-			Assert.NotEqual(IntPtr.Zero, adopted.Handle);
 			proxy(started).Kill();
 			for (int i = 0; i < 100 && (status(started) != "Status: Stopped" || status(adopted) != "Status: Stopped"); i++) {
 				Application.DoEvents();
